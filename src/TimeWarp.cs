@@ -1,0 +1,122 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Slow motion ramp: Factor goes from 1 to 0.1 over one second, holds while frozen time remains,
+/// then returns to 1 over one second.
+/// </summary>
+public class TimeWarp
+{
+	private float _timeInFrozen;
+	private float _tempTime;
+	
+	private float _minFactor = 0.1f;
+	
+	private float _maxFactor = 1.0f;
+	
+	private float _timeToMinimize = 1.0f;
+	
+	private float _timeToMaximize = 1.0f;
+	
+	public TimeWarp()
+	{
+		Factor = 1.0f;
+		State = TimeWarpStateType.Normal;
+	}
+	
+	#region Properties
+	public TimeWarpStateType State {
+		get;
+		private set;
+	}
+
+	public float Factor {
+		get;
+		private set;
+	}
+
+	public float AnimFactor {
+		get;
+		private set;
+	}
+	
+	#endregion
+	
+	public void Update(float dt)
+	{
+		switch (State)
+		{
+		case TimeWarpStateType.Freezing:
+			// The state changes on the step after Factor hits the minimum, so one step at 0.1
+			// passes in Freezing.
+			if (Factor <= _minFactor)
+			{
+				State = TimeWarpStateType.Frozen;
+				break;
+			}
+			
+			_tempTime += dt;
+			// Linear ramp; after 0.5 s Factor is 1 + 0.5 * (-0.9) = 0.55.
+			Factor = Math.Max(_minFactor, _maxFactor + ((_tempTime * (_minFactor - _maxFactor)) / _timeToMinimize));
+			// Maps Factor 0.1..1 onto 0.3..1 for animations, so they never slow as much as
+			// movement.
+			AnimFactor = 0.3f + ((Factor - 0.1f) * 7.0f / 9.0f);
+			break;
+		case TimeWarpStateType.Frozen:
+			
+			// Frozen time runs on real dt so extra freezes only add their fixed duration.
+			_timeInFrozen -= dt /* Nao pode aplicar a modificacao no tempo, senao o tempo do freeze aumenta de acordo com o numero de congelaàien.*/;
+			
+			if (_timeInFrozen < 0)
+			{
+				_timeInFrozen = 0;
+				State = TimeWarpStateType.UnFreezing;
+				_tempTime = 0.0f;
+			}
+			break;
+		case TimeWarpStateType.Normal:
+		default:
+			break;
+		case TimeWarpStateType.UnFreezing:
+			
+			if (Factor >= _maxFactor)
+			{
+				State = TimeWarpStateType.Normal;
+				break;
+			}
+
+			_tempTime += dt;
+			Factor = Math.Min(_maxFactor, _minFactor + ((_tempTime * (_maxFactor - _minFactor)) / _timeToMaximize));
+			AnimFactor = 0.3f + ((Factor - 0.1f) * 7.0f / 9.0f);
+			break;
+		}
+	}
+	
+	public void Freeze()
+	{
+		GameManager.FX_TimeWarp.PlayFX();
+		
+		// A repeated pickup while freezing or frozen only extends the frozen time without
+		// restarting the ramp.
+		if (State == TimeWarpStateType.Normal || State == TimeWarpStateType.UnFreezing)
+		{
+			State = TimeWarpStateType.Freezing;
+			_tempTime = 0.0f;
+		}
+
+		_timeInFrozen += Constants.TimeInFrozenConstant;
+	}
+
+	public void UnFreeze()
+	{
+		State = TimeWarpStateType.UnFreezing;
+	}
+	
+	public void Reset()
+	{
+		// Does not clear _timeInFrozen or _tempTime.
+		State = TimeWarpStateType.Normal;
+		Factor = 1.0f;
+		AnimFactor = 1.0f;
+	}
+}
