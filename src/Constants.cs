@@ -115,6 +115,14 @@ public static class Constants
         return BundleIdentifier + "." + itemType.ToString();
     }
     #endregion
+
+    /// <summary>
+    /// For example, 90 degrees give PI / 2.
+    /// </summary>
+    public static float DegreesToRadians(float degrees)
+    {
+        return degrees * Mathf.PI / 180f;
+    }
             
 	#region Object States
     /// <summary>

@@ -36,6 +36,7 @@ public class DefaultFX : MonoBehaviour
         }
 
         _audioSource.clip = _fxs[index];
+        ChangePitch();
         _audioSource.Play();
         _lastPlayed = index;
     }

@@ -179,6 +179,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		FX_ButtonBack = GameObject.Find ("FX_ButtonBack").GetComponent<AudioSource>();
 		
 		BackgroundMusic = GameObject.Find ("Music_Background").GetComponent<BackgroundMusic>();
+		SwampMusic = GameObject.Find("Music_Swamp").GetComponent<SwampMusic>();
 		
 		PanelManager = GameObject.Find("PanelManager").GetComponent<UIPanelManager>();
 		TipManager = new TipManager();
@@ -209,6 +210,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		LevelManager = new LevelManager();
 		IsInGame = false;
 		
+		Google.analytics = new GoogleAnalytics(Constants.GoogleAnalyticsTrackingCode, new GAEmptyLogger());
 		ChartBoostAndroid.init(Constants.ChartBoostAppID, Constants.ChartBoostAppSignature );
 		
 		IABAndroid.init(Constants.AndroidPublickKey);
@@ -440,6 +442,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		IsInGame = true;
 		
 		BackgroundMusic.PlayGameplay();
+		SwampMusic.PlayGameplay();
 		Time.timeScale = 1f;
 		// A negative sleepTimeout keeps the screen awake during play. The timer set after it only
 		// matters once it counts down in FixedUpdate while positive, and DisableAll overwrites it

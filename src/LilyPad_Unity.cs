@@ -1,7 +1,5 @@
 using FrozenFramework.ReusableObject;
 using UnityEngine;
-using FrozenFramework.Sprite;
-using FrozenFramework.TextRes;
 
 /// <summary>
 /// Pooled pad steered by touch-drag or tilt; it pushes its vertical movement to the frog and spawns

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FrozenFramework.Sprite;
 
 /// <summary>
 /// A fish that swims until it randomly surfaces or darts away, and tumbles off when it dies.
