@@ -134,6 +134,11 @@ public static class Host
 		return true;
 	}
 
+	static bool OnScreen(Vector3 p)
+	{
+		return Mathf.Abs(p.x) <= GameManager.ScreenWidth / 2 + 20 && p.y >= -20 && p.y <= GameManager.ScreenHeight + 20;
+	}
+
 	/// <summary>
 	/// What the screen shows, a line each.
 	/// </summary>
@@ -142,7 +147,7 @@ public static class Host
 		var s = new StringBuilder();
 		UIPanel panel = UIPanelManager.instance != null ? UIPanelManager.instance.CurrentPanel : null;
 		s.AppendLine("panel: " + (panel != null ? panel.name : "none"));
-		foreach (GameObject o in Engine.SceneObjects.Where(Visible))
+		foreach (GameObject o in Engine.SceneObjects.Where(o => Visible(o) && OnScreen(o.transform.position)))
 		{
 			SpriteText label = o.GetComponent<SpriteText>();
 			if (label != null && label.enabled && !label.IsHidden() && !string.IsNullOrEmpty(label.Text))
@@ -171,9 +176,9 @@ public static class Host
 			{
 				s.AppendLine("button " + o.name + disabled);
 			}
-			else if (sprite.GetCurAnim() != null)
+			else
 			{
-				s.AppendLine("sprite " + o.name + " [" + sprite.GetCurAnim().name + "]");
+				s.AppendLine("sprite " + o.name + (sprite.GetCurAnim() != null ? " [" + sprite.GetCurAnim().name + "]" : ""));
 			}
 		}
 		foreach (string music in new[] { "Music_Background", "Music_Swamp" })
@@ -200,6 +205,16 @@ public static class Host
 				.Select(t => new { t, n = GameManager.ReusableObjectsFactory.GetLiveNumberOfObjects(t) })
 				.Where(x => x.n > 0).Select(x => x.t + " " + x.n);
 			s.AppendLine("live: " + string.Join(", ", live));
+			LilypadSpot spot = Engine.SceneObjects.Select(o => o.GetComponent<LilypadSpot>()).FirstOrDefault(x => x != null);
+			if (spot != null)
+			{
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "spot at ({0:0}, {1:0})", spot.transform.position.x, spot.transform.position.y));
+			}
+			Transform pointer = GameManager.HUD.transform.FindChild("FrogPointer");
+			if (pointer.localPosition.y < GameManager.ScreenHeight)
+			{
+				s.AppendLine(string.Format(CultureInfo.InvariantCulture, "frog pointer at x {0:0}, scale {1:0.00}", pointer.localPosition.x, pointer.localScale.x));
+			}
 		}
 		return s.ToString();
 	}

@@ -10,8 +10,6 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
@@ -21,7 +19,6 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -51,7 +48,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Normalize() { this = normalized; }
 
 		public static Vector3 Normalize(Vector3 value) { return value.normalized; }
 		public static float Magnitude(Vector3 a) { return a.magnitude; }
@@ -118,7 +114,7 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			double d = radians * 180 / Math.PI % 360;
-			return (float)(d < 0 ? d + 360 : d);
+			return (float)(d < 0 ? d + 360 : d + 0.0);
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -175,13 +171,11 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Max(float a, float b) { return a > b ? a : b; }
-		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }

@@ -53,7 +53,7 @@ namespace UnityEngine
 
 		public static Touch[] touches
 		{
-			get { return _touching ? new[] { new Touch { position = mousePosition } } : new Touch[0]; }
+			get { return _touching ? new[] { new Touch { position = new Vector2(mousePosition.x, mousePosition.y) } } : new Touch[0]; }
 		}
 
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
