@@ -152,7 +152,9 @@ public static class Host
 			SpriteText label = o.GetComponent<SpriteText>();
 			if (label != null && label.enabled && !label.IsHidden() && !string.IsNullOrEmpty(label.Text))
 			{
-				s.AppendLine("label " + o.name + ": " + label.Text.Replace("\n", " "));
+				Color c = label.Color;
+				string color = c.r == 1 && c.g == 1 && c.b == 1 ? "" : string.Format(CultureInfo.InvariantCulture, " [colour {0:0.00} {1:0.00} {2:0.00}]", c.r, c.g, c.b);
+				s.AppendLine("label " + o.name + ": " + label.Text.Replace("\n", " ") + color);
 			}
 			SpriteBase sprite = o.GetComponent<SpriteBase>();
 			if (sprite == null || sprite.IsHidden() || Scene.IsGameplay(o) || !(sprite.enabled || sprite is AutoSpriteControlBase))
@@ -172,7 +174,7 @@ public static class Host
 			{
 				s.AppendLine("progress " + o.name + ": " + bar.Value.ToString("0.00", CultureInfo.InvariantCulture));
 			}
-			else if (sprite is AutoSpriteControlBase)
+			else if (sprite is UIButton)
 			{
 				s.AppendLine("button " + o.name + disabled);
 			}
