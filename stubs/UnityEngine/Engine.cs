@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly object queueLock = new object();
 		static List<(string obj, string method, string arg)> queued = new List<(string, string, string)>();
-		static readonly List<(MonoBehaviour target, string method, double due)> invokes = new List<(MonoBehaviour, string, double)>();
 		static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
 		static double fixedAccumulator;
 
@@ -42,7 +41,6 @@ namespace UnityEngine
 			Scene.Clear();
 			pendingDestroy.Clear();
 			lock (queueLock) queued.Clear();
-			lock (invokes) invokes.Clear();
 			overlaps.Clear();
 			fixedAccumulator = 0;
 			InFixedStep = false;
@@ -107,9 +105,8 @@ namespace UnityEngine
 				finally { InFixedStep = false; }
 			}
 
-			// 4) Update, then due Invokes; 5) LateUpdate
+			// 4) Update; 5) LateUpdate
 			foreach (MonoBehaviour b in Behaviours()) Tick(b, Msg.Update, null);
-			RunInvokes();
 			foreach (MonoBehaviour b in Behaviours()) Tick(b, Msg.LateUpdate, null);
 
 			// 6) sprite animations; 7) audio (unscaled time)
@@ -130,31 +127,6 @@ namespace UnityEngine
 		internal static void QueueDestroy(Object o)
 		{
 			if (!pendingDestroy.Contains(o)) pendingDestroy.Add(o);
-		}
-
-		internal static void AddInvoke(MonoBehaviour target, string method, float delay)
-		{
-			lock (invokes) invokes.Add((target, method, Time.Now + delay));
-		}
-
-		static void RunInvokes()
-		{
-			List<(MonoBehaviour target, string method, double due)> due = new List<(MonoBehaviour, string, double)>();
-			lock (invokes)
-			{
-				for (int i = 0; i < invokes.Count; i++)
-				{
-					if (invokes[i].due > Time.Now) continue;
-					due.Add(invokes[i]);
-					invokes.RemoveAt(i--);
-				}
-			}
-			foreach (var inv in due)
-			{
-				if (!inv.target) continue;
-				MethodInfo m = Messages.Find(inv.target.GetType(), inv.method, false, null);
-				if (m != null) Call(inv.target, m, null);
-			}
 		}
 
 		static void DestroyPending()

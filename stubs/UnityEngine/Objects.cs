@@ -255,9 +255,6 @@ namespace UnityEngine
 
 		internal MethodInfo[] Table { get { return _table ?? (_table = Messages.Table(GetType())); } }
 
-		// Calls the method (any visibility, no arguments) once `time` seconds of game time have passed.
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-
 		internal override Component CloneFor(GameObject o)
 		{
 			var c = (MonoBehaviour)base.CloneFor(o);

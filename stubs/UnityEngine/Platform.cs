@@ -20,8 +20,6 @@ namespace UnityEngine
 		public static float time { get { return (float)_time; } }
 		public static float timeScale { get; set; } = 1;
 
-		internal static double Now { get { return _time; } }
-
 		internal static void Advance(float scaledDelta)
 		{
 			_frameDelta = scaledDelta;
