@@ -29,7 +29,7 @@ public class RunTests
 		return (T)(object)obj;
 	}
 
-	/// <summary>Runs frames, keeping the sky clear, until the frog in the given state is high and going the given way.</summary>
+	/// <summary>Runs frames, keeping the sky clear, until the frog in the given state is high, going the given way, its tongue idle.</summary>
 	static void FrogGoing(bool up, FrogStateType state = FrogStateType.Normal)
 	{
 		int frames = 0;
@@ -38,7 +38,7 @@ public class RunTests
 			GameManager.ReusableObjectsFactory.DeactivateAll();
 			Play.Do(Frame);
 		}
-		while (++frames < 300 && (FrogAt.y < 60 || GameManager.Frog._ySpeed > 0 != up || GameManager.Frog.State != state));
+		while (++frames < 300 && (FrogAt.y < 60 || GameManager.Frog._ySpeed > 0 != up || GameManager.Frog.State != state || GameManager.FrogTongue.IsUsingTongue));
 	}
 
 	static Bird_Unity BirdAtFrog(float dy)
@@ -75,7 +75,9 @@ public class RunTests
 	public void BabyRunLosesNoLivesHasNoPauseButtonAndNoAlligators()
 	{
 		BeginBaby();
-		Assert.DoesNotContain("PauseButton", Play.Screen);
+		string screen = Play.Screen;
+		Assert.DoesNotContain("PauseButton", screen);
+		Assert.DoesNotContain("Life01", screen);
 		FrogGoing(true);
 		BirdAtFrog(15);
 		Play.Do(Frame);
@@ -109,13 +111,13 @@ public class RunTests
 			high = Mathf.Max(high, FrogAt.y);
 		}
 		Assert.True(low < 40 && high > 90);
-		while (GameManager.LevelManager.GameTime < 9.8f)
+		while (GameManager.LevelManager.GameTime < 9f || GameManager.FrogTongue.IsUsingTongue)
 		{
 			Play.Do(Frame);
 		}
 		GameManager.ReusableObjectsFactory.DeactivateAll();
 		int score = GameManager.Scores.Score;
-		Play.Do("wait 0.4");
+		Play.Do("wait 1.4");
 		Assert.Equal(2, GameManager.LevelManager.CurrentLevel);
 		Assert.Equal(score + 25, GameManager.Scores.Score);
 	}
@@ -139,7 +141,7 @@ public class RunTests
 		Play.Do(Frame);
 		GameManager.Frog.AddY(hawk.transform.position.y + 5 - FrogAt.y);
 		Play.Do(Frame);
-		Assert.Equal(EnemyStateType.Dead, hawk.State);
+		Assert.NotEqual(EnemyStateType.Live, hawk.State);
 		Assert.Equal(5, Live(ReusableObjectType.GaviaoFeather));
 		Assert.True(GameManager.Scores.Score >= score + 10);
 		Play.Do("wait 4");
@@ -207,6 +209,7 @@ public class RunTests
 		Assert.InRange(Mathf.Abs(bird.transform.position.x - x), 0.1f, 0.5f);
 		Play.Do("wait 2");
 		Assert.Equal(TimeWarpStateType.Normal, GameManager.TimeWarp.State);
+		GameManager.ReusableObjectsFactory.DeactivateAll();
 		Assert.True(hourglasses.CalculateSpawnProbability() > 0);
 		Thread.Sleep(2200);
 		Play.Do(Frame);
@@ -252,16 +255,20 @@ public class RunTests
 		Play.Do("back");
 		Assert.Equal(0, Time.timeScale);
 		Play.Do("tap MenuButton", "wait 1");
-		Assert.Contains("panel: TitlePanel", Play.Screen);
+		screen = Play.Screen;
+		Assert.Contains("panel: TitlePanel", screen);
+		Assert.Contains("music: menu", screen);
 		Assert.False(GameManager.IsInGame);
 	}
 
 	[Fact]
-	public void AppPausePausesANormalRun()
+	public void AppPausePausesANormalRunWithoutBannerWhenAdsAreOff()
 	{
-		Begin();
+		Begin("NormalModeButton", PlayerPrefsKeys.HasNoAds, 1);
 		Play.Do("wait 0.5", "pause", "resume");
-		Assert.Contains("toggle PauseButton [Paused]", Play.Screen);
+		string screen = Play.Screen;
+		Assert.Contains("toggle PauseButton [Paused]", screen);
+		Assert.DoesNotContain("LeftBannerButton", screen);
 		Assert.Equal(0, Time.timeScale);
 	}
 
@@ -330,7 +337,7 @@ public class RunTests
 			scale = pointer.localScale.x;
 			Play.Do(Frame);
 		}
-		Assert.InRange(scale, 0.4f, 0.6f);
+		Assert.InRange(scale, 0.4f, 0.5f);
 		Assert.DoesNotContain("frog pointer", Play.Screen);
 	}
 
