@@ -45,18 +45,12 @@ public class UIStateToggleBtn : UIButton
 	public string[] stateNames = new string[0];
 	private int _state;
 
-	public int StateNum { get { return _state; } }
 	public string StateName { get { return _state < stateNames.Length ? stateNames[_state] : null; } }
 
 	public void SetToggleState(string stateName)
 	{
 		int i = Array.IndexOf(stateNames, stateName);
 		if (i >= 0) _state = i;
-	}
-
-	public void SetToggleState(int stateNum)
-	{
-		if (stateNum >= 0 && stateNum < stateNames.Length) _state = stateNum;
 	}
 
 	protected override void Tapped()
