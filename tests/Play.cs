@@ -45,6 +45,7 @@ static class Play
 		SetStatic(typeof(OpenFeintController), "instance", null);
 		GameManager.GameModeType = GameModeType.Normal;
 		GameManager.ControlType = ControlType.Touch;
+		GameManager.QuitWhenClose = false;
 
 		_log = new StringWriter();
 		Console.SetOut(_log);
