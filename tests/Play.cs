@@ -46,6 +46,7 @@ static class Play
 		GameManager.GameModeType = GameModeType.Normal;
 		GameManager.ControlType = ControlType.Touch;
 		GameManager.QuitWhenClose = false;
+		GameManager.TapJoyFeaturedAdError = false;
 
 		_log = new StringWriter();
 		Console.SetOut(_log);

@@ -133,7 +133,6 @@ public class StoreTests
 	[Fact]
 	public void TapjoyConnectsAndItsAnswersReachCallJavaCode()
 	{
-		GameManager.TapJoyFeaturedAdError = false;
 		Play.Start(Play.Quiet);
 		Play.Do("wait 0.5");
 		Assert.Contains("Tapjoy: connect requested", Play.Log);
