@@ -43,6 +43,7 @@ static class Play
 		SetStatic(typeof(GameManager), "_firstTimeUnpause", true);
 		SetStatic(typeof(GameManager), "_playCoinsOkNextUpdate", false);
 		SetStatic(typeof(OpenFeintController), "instance", null);
+		typeof(GameManager).GetProperty("ItemsManager").SetValue(null, null);
 		GameManager.GameModeType = GameModeType.Normal;
 		GameManager.ControlType = ControlType.Touch;
 		GameManager.QuitWhenClose = false;
