@@ -191,7 +191,7 @@ public class EnemyTests
 			Play.Do("wait 0.1");
 			spot++;
 		});
-		Step(TutorialState.Jaburus, 20, () =>
+		Step(TutorialState.Jaburus, 3, () =>
 		{
 			WaitFor(() => Falling);
 			Place<Bird_Unity>(ReusableObjectType.Bird, FrogAt);
@@ -220,6 +220,10 @@ public class EnemyTests
 			Surfaced(FrogAt);
 			Play.Do("wait 0.1");
 		});
+		WaitFor(() => Frog.State == FrogStateType.Normal);
+		Alligator("Head", PadAt);
+		Play.Do("wait 0.1");
+		Assert.True(GameManager.Lilypad.IsActive);
 		Step(TutorialState.Alligator, 10, () =>
 		{
 			WaitFor(() => Frog._ySpeed < 0 && Frog.State != FrogStateType.LostLife);
@@ -291,6 +295,8 @@ public class EnemyTests
 
 		Level(GameModeType.Hard, 200);
 		Assert.Equal(30, levels.CurrentLevel);
+		Assert.Equal(1f, Chance(birds, ReusableObjectType.Bird, 3));
+		Assert.Equal(0.08f, Chance(birds, ReusableObjectType.Bird, 4), 5);
 		Assert.Equal(0.08f, Chance(hawks, ReusableObjectType.Eagle, 1), 5);
 		Assert.Equal(0.0175f, Chance(hawks, ReusableObjectType.Eagle, 2), 5);
 	}
