@@ -45,6 +45,8 @@ static class Play
 		SetStatic(typeof(OpenFeintController), "instance", null);
 		GameManager.GameModeType = GameModeType.Normal;
 		GameManager.ControlType = ControlType.Touch;
+		GameManager.QuitWhenClose = false;
+		GameManager.TapJoyFeaturedAdError = false;
 
 		_log = new StringWriter();
 		Console.SetOut(_log);
