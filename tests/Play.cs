@@ -43,8 +43,11 @@ static class Play
 		SetStatic(typeof(GameManager), "_firstTimeUnpause", true);
 		SetStatic(typeof(GameManager), "_playCoinsOkNextUpdate", false);
 		SetStatic(typeof(OpenFeintController), "instance", null);
+		typeof(GameManager).GetProperty("ItemsManager").SetValue(null, null);
 		GameManager.GameModeType = GameModeType.Normal;
 		GameManager.ControlType = ControlType.Touch;
+		GameManager.QuitWhenClose = false;
+		GameManager.TapJoyFeaturedAdError = false;
 
 		_log = new StringWriter();
 		Console.SetOut(_log);
