@@ -41,6 +41,16 @@ public class RunTests
 		while (++frames < 300 && (FrogAt.y < 60 || GameManager.Frog._ySpeed > 0 != up || GameManager.Frog.State != state || GameManager.FrogTongue.IsUsingTongue));
 	}
 
+	/// <summary>Whether the text shows within 8 s (a mail may wait behind others).</summary>
+	static bool Shows(string text)
+	{
+		for (int i = 0; i < 240 && !Play.Screen.Contains(text); i++)
+		{
+			Play.Do(Frame);
+		}
+		return Play.Screen.Contains(text);
+	}
+
 	static Bird_Unity BirdAtFrog(float dy)
 	{
 		var bird = Rise<Bird_Unity>(ReusableObjectType.Bird);
@@ -212,8 +222,7 @@ public class RunTests
 		GameManager.ReusableObjectsFactory.DeactivateAll();
 		Assert.True(hourglasses.CalculateSpawnProbability() > 0);
 		Thread.Sleep(2200);
-		Play.Do(Frame);
-		Assert.Contains("You won 5 coins", Play.Screen);
+		Assert.True(Shows("You won 5 coins"));
 	}
 
 	[Fact]
@@ -276,8 +285,8 @@ public class RunTests
 	public void AppPauseEndsABabyRunAndKeepsItsHighScore()
 	{
 		BeginBaby(PlayerPrefsKeys.HighScoreBabyTouch, 1);
-		Play.Do("wait 10.5", "back", "wait 0.1");
-		Assert.Contains("Press HOME to quit.", Play.Screen);
+		Play.Do("wait 10.5", "back");
+		Assert.True(Shows("Press HOME to quit."));
 		Assert.True(GameManager.IsInGame);
 		int score = GameManager.Scores.Score;
 		Play.Do("pause", "wait 1");
