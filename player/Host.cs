@@ -134,8 +134,16 @@ public static class Host
 		return true;
 	}
 
-	static bool OnScreen(Vector3 p)
+	/// <summary>
+	/// The HUD is drawn by its own camera, centred on the HUD as the main camera is on the world.
+	/// </summary>
+	static bool OnScreen(GameObject o)
 	{
+		Vector3 p = o.transform.position;
+		if (GameManager.HUD != null && Scene.Root(o) == GameManager.HUD.transform)
+		{
+			p += Camera.mainCamera.transform.position - GameManager.HUD.transform.position;
+		}
 		return Mathf.Abs(p.x) <= GameManager.ScreenWidth / 2 + 20 && p.y >= -20 && p.y <= GameManager.ScreenHeight + 20;
 	}
 
@@ -147,7 +155,7 @@ public static class Host
 		var s = new StringBuilder();
 		UIPanel panel = UIPanelManager.instance != null ? UIPanelManager.instance.CurrentPanel : null;
 		s.AppendLine("panel: " + (panel != null ? panel.name : "none"));
-		foreach (GameObject o in Engine.SceneObjects.Where(o => Visible(o) && OnScreen(o.transform.position)))
+		foreach (GameObject o in Engine.SceneObjects.Where(o => Visible(o) && OnScreen(o)))
 		{
 			SpriteText label = o.GetComponent<SpriteText>();
 			if (label != null && label.enabled && !label.IsHidden() && !string.IsNullOrEmpty(label.Text))

@@ -14,14 +14,19 @@ public static class Scene
 
 	static readonly string[] UiRoots = { "PanelManager", "HUD", "Popup", "CoinsPopup" };
 
-	public static bool IsGameplay(GameObject o)
+	public static Transform Root(GameObject o)
 	{
 		Transform t = o.transform;
 		while (t.parent != null)
 		{
 			t = t.parent;
 		}
-		return !UiRoots.Contains(t.name);
+		return t;
+	}
+
+	public static bool IsGameplay(GameObject o)
+	{
+		return !UiRoots.Contains(Root(o).name);
 	}
 
 	public static void Build()
@@ -148,7 +153,7 @@ public static class Scene
 
 	static GameObject Hud(AudioSource back, AudioSource forward)
 	{
-		GameObject hud = Obj("HUD", null, 0, 160);
+		GameObject hud = Obj("HUD");
 		HUD_Unity script = hud.AddComponent<HUD_Unity>();
 		Obj("Camera", hud).AddComponent<Camera>();
 		Label("LevelLabel", hud, "", -236, 140);
