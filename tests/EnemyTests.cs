@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using FrozenFramework.ReusableObject;
 using System3x3;
 using UnityEngine;
@@ -20,16 +19,9 @@ public class EnemyTests
 
 	static bool Falling => Frog._ySpeed < 0 && Frog.State == FrogStateType.Normal;
 
-	static T Rise<T>(ReusableObjectType type) where T : IReusableObject<ReusableObjectType>
-	{
-		var o = (T)Pool.RiseReusableObject(type);
-		o.Activate();
-		return o;
-	}
-
 	static T Place<T>(ReusableObjectType type, Vector3 at) where T : Component, IReusableObject<ReusableObjectType>
 	{
-		T o = Rise<T>(type);
+		T o = Play.Rise<T>(type);
 		o.transform.position = at;
 		return o;
 	}
@@ -86,20 +78,6 @@ public class EnemyTests
 		Pool.DeactivateAll();
 	}
 
-	/// <summary>
-	/// The achievement notice mails from a worker thread 2 s later: let it land in this test.
-	/// </summary>
-	static void AwaitNotice()
-	{
-		Thread.Sleep(2200);
-		Play.Do("wait 0.034");
-	}
-
-	static bool Unlocked(AchievementType type)
-	{
-		return PlayerPrefs.GetInt("Achievement" + type, 0) == 1;
-	}
-
 	static void Step(TutorialState step, int tries, Action attempt)
 	{
 		for (int i = 0; i < tries && GameManager.Tutorial.State == step; i++)
@@ -118,7 +96,7 @@ public class EnemyTests
 		Alligator_Unity jumped = Alligator("Body", PadAt + new Vector3(0, 14, 0));
 		WaitFor(() => jumped.State == EnemyStateType.Dead, 2);
 		Assert.Equal(25, GameManager.Scores.Score);
-		Assert.True(Unlocked(AchievementType.Pitfaller));
+		Assert.True(Play.Unlocked(AchievementType.Pitfaller));
 		Assert.Equal(5, Play.Coins);
 
 		Alligator_Unity grabber = Alligator("Head", PadAt);
@@ -130,7 +108,7 @@ public class EnemyTests
 		WaitFor(() => !grabber.IsActive, 3);
 		Play.Do("wait 0.5");
 		Assert.Contains("panel: GameOverPanel", Play.Screen);
-		AwaitNotice();
+		Play.AwaitNotices();
 	}
 
 	[Fact]
@@ -141,7 +119,7 @@ public class EnemyTests
 		Play.Do("wait 0.1");
 		Assert.Equal(EnemyStateType.Dead, popped.State);
 		Assert.Equal(100, GameManager.Scores.Score);
-		Assert.True(Unlocked(AchievementType.BalloonBoom));
+		Assert.True(Play.Unlocked(AchievementType.BalloonBoom));
 
 		Calm();
 		Pufferfish_Unity swimming = Place<Pufferfish_Unity>(ReusableObjectType.Pufferfish, FrogAt);
@@ -153,7 +131,7 @@ public class EnemyTests
 		Play.Do("wait 0.1");
 		Assert.Equal(FrogStateType.LostLife, Frog.State);
 		Assert.Equal(1, GameManager.FrogLives);
-		AwaitNotice();
+		Play.AwaitNotices();
 	}
 
 	[Fact]
@@ -170,9 +148,9 @@ public class EnemyTests
 		Play.Do("wait 0.034");
 		Assert.Equal(1 + 1100, GameManager.Scores.Score);
 		Assert.Equal(1, GameManager.Scores.Combo);
-		Assert.True(Unlocked(AchievementType.SecretSoccer));
+		Assert.True(Play.Unlocked(AchievementType.SecretSoccer));
 		Assert.Equal(10, Play.Coins);
-		AwaitNotice();
+		Play.AwaitNotices();
 	}
 
 	[Fact]
@@ -206,7 +184,7 @@ public class EnemyTests
 		{
 			if (hawk == null || !hawk.IsActive)
 			{
-				hawk = Rise<Eagle_Unity>(ReusableObjectType.Eagle);
+				hawk = Play.Rise<Eagle_Unity>(ReusableObjectType.Eagle);
 				lastX = hawk.transform.position.x;
 			}
 			Vector3 at = hawk.transform.position;
@@ -255,7 +233,7 @@ public class EnemyTests
 		Pool.DeactivateAll();
 		for (int i = 0; i < live; i++)
 		{
-			Rise<IReusableObject<ReusableObjectType>>(type);
+			Play.Rise<IReusableObject<ReusableObjectType>>(type);
 		}
 		return spawn.CalculateSpawnProbability();
 	}
@@ -334,7 +312,7 @@ public class EnemyTests
 		Assert.Equal(0f, Chance(ball, ReusableObjectType.SoccerBall, 0));
 		Level(GameModeType.Normal, 30);
 		Assert.Equal(0.0003f, Chance(ball, ReusableObjectType.SoccerBall, 0), 5);
-		Rise<SoccerBall_Unity>(ReusableObjectType.SoccerBall).Deactivate();
+		Play.Rise<SoccerBall_Unity>(ReusableObjectType.SoccerBall).Deactivate();
 		Assert.Equal(0f, Chance(ball, ReusableObjectType.SoccerBall, 0));
 	}
 
@@ -388,26 +366,26 @@ public class EnemyTests
 	public void PoolHandsBackDownedObjectsMakesNewOnlyWhenNoneIsFreeAndIgnoresStrayDowns()
 	{
 		Play.Start(Play.Quiet);
-		var first = Rise<Bird_Unity>(ReusableObjectType.Bird);
-		var second = Rise<Bird_Unity>(ReusableObjectType.Bird);
+		var first = Play.Rise<Bird_Unity>(ReusableObjectType.Bird);
+		var second = Play.Rise<Bird_Unity>(ReusableObjectType.Bird);
 		Assert.NotSame(first, second);
 		Assert.Equal(2, Pool.GetLiveNumberOfObjects(ReusableObjectType.Bird));
 		first.Deactivate();
 		first.Deactivate();
 		Assert.Equal(1, Pool.GetLiveNumberOfObjects(ReusableObjectType.Bird));
-		Assert.Same(first, Rise<Bird_Unity>(ReusableObjectType.Bird));
-		var third = Rise<Bird_Unity>(ReusableObjectType.Bird);
+		Assert.Same(first, Play.Rise<Bird_Unity>(ReusableObjectType.Bird));
+		var third = Play.Rise<Bird_Unity>(ReusableObjectType.Bird);
 		Assert.NotSame(first, third);
 		Assert.NotSame(second, third);
 		Assert.Equal(3, Pool.GetLiveNumberOfObjects(ReusableObjectType.Bird));
-		var hawk = Rise<Eagle_Unity>(ReusableObjectType.Eagle);
+		var hawk = Play.Rise<Eagle_Unity>(ReusableObjectType.Eagle);
 		Assert.Equal(1, Pool.GetLiveNumberOfObjects(ReusableObjectType.Eagle));
 
 		Pool.DeactivateAll();
 		Assert.Equal(0, Pool.GetLiveNumberOfObjects(ReusableObjectType.Bird));
 		Assert.Equal(0, Pool.GetLiveNumberOfObjects(ReusableObjectType.Eagle));
 		Assert.False(first.IsActive || second.IsActive || third.IsActive || hawk.IsActive);
-		Assert.Same(hawk, Rise<Eagle_Unity>(ReusableObjectType.Eagle));
+		Assert.Same(hawk, Play.Rise<Eagle_Unity>(ReusableObjectType.Eagle));
 	}
 
 	static System3x3.Vector3 Solve(double[] rows, System3x3.Vector3 b)

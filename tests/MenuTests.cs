@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -13,8 +12,6 @@ public class MenuTests
 
 	static bool CoinSoundPlays => GameObject.Find("FX_CoinsOk").GetComponent<AudioSource>().isPlaying;
 
-	static bool Unlocked(AchievementType type) => PlayerPrefs.GetInt("Achievement" + type, 0) == 1;
-
 	/// <summary>
 	/// The app goes to the background on one day and comes back on the next.
 	/// </summary>
@@ -22,15 +19,6 @@ public class MenuTests
 	{
 		PlayerPrefs.SetString(Key(PlayerPrefsKeys.LastPlayedDate), DaysAgo(1));
 		Play.Do("pause", "resume", "wait 1");
-	}
-
-	/// <summary>
-	/// Lets the achievement notices' worker threads finish before the next test starts.
-	/// </summary>
-	static void WaitForNotices()
-	{
-		Thread.Sleep(2200);
-		Play.Do("wait 0.1");
 	}
 
 	[Fact]
@@ -152,7 +140,7 @@ public class MenuTests
 		Assert.Equal(1000 - price + 5, Play.Coins);
 		Assert.DoesNotContain("Achievement unlocked", Play.Screen);
 		Assert.False(CoinSoundPlays);
-		WaitForNotices();
+		Play.AwaitNotices();
 		Assert.Contains("label Mail: Achievement unlocked! You won 5 coins.", Play.Screen);
 		Assert.True(CoinSoundPlays);
 
@@ -169,9 +157,9 @@ public class MenuTests
 	{
 		Play.Start(Play.Quiet);
 		GameManager.AchievementManager.SawCredits();
-		Assert.True(Unlocked(AchievementType.DeveloperFan));
+		Assert.True(Play.Unlocked(AchievementType.DeveloperFan));
 		Assert.Equal(10, Play.Coins);
-		WaitForNotices();
+		Play.AwaitNotices();
 		Assert.Contains("label Mail: Achievement unlocked! You won 10 coins.", Play.Screen);
 	}
 
@@ -183,7 +171,7 @@ public class MenuTests
 		{
 			GameManager.GameModeType = mode;
 			GameManager.AchievementManager.NewCombo(3);
-			Assert.False(Unlocked(AchievementType.EasyJumper));
+			Assert.False(Play.Unlocked(AchievementType.EasyJumper));
 		}
 		GameManager.AchievementManager.SawCredits();
 		Assert.Equal(10, Play.Coins);
@@ -192,9 +180,9 @@ public class MenuTests
 		GameManager.AchievementManager.NewCombo(3);
 		GameManager.AchievementManager.NewCombo(3);
 		GameManager.AchievementManager.SawCredits();
-		Assert.True(Unlocked(AchievementType.EasyJumper));
+		Assert.True(Play.Unlocked(AchievementType.EasyJumper));
 		Assert.Equal(15, Play.Coins);
-		WaitForNotices();
+		Play.AwaitNotices();
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -70,6 +71,40 @@ static class Play
 	public static string Screen => Host.Screen();
 
 	public static int Coins => PlayerPrefs.GetInt(PlayerPrefsKeys.Coins.ToString(), 0);
+
+	public static bool Unlocked(AchievementType type) => PlayerPrefs.GetInt("Achievement" + type, 0) == 1;
+
+	/// <summary>
+	/// A pooled object of that type, risen and activated through the game's pool.
+	/// </summary>
+	public static T Rise<T>(ReusableObjectType type)
+	{
+		var o = GameManager.ReusableObjectsFactory.RiseReusableObject(type);
+		o.Activate();
+		return (T)o;
+	}
+
+	/// <summary>
+	/// Whether the screen shows the text within 8 s of game time (a mail may wait behind others).
+	/// </summary>
+	public static bool Shows(string text)
+	{
+		for (int i = 0; i < 240 && !Screen.Contains(text); i++)
+		{
+			Do("wait 0.034");
+		}
+		return Screen.Contains(text);
+	}
+
+	/// <summary>
+	/// An achievement's notice mails from a worker thread 2 real seconds later: let it land in the
+	/// test that unlocked it.
+	/// </summary>
+	public static void AwaitNotices()
+	{
+		Thread.Sleep(2200);
+		Do("wait 0.1");
+	}
 
 	/// <summary>
 	/// From the title, starts a run of the given mode and control, with its tutorial already played.

@@ -22,13 +22,6 @@ public class RunTests
 
 	static int Live(ReusableObjectType type) => GameManager.ReusableObjectsFactory.GetLiveNumberOfObjects(type);
 
-	static T Rise<T>(ReusableObjectType type) where T : Component
-	{
-		var obj = GameManager.ReusableObjectsFactory.RiseReusableObject(type);
-		obj.Activate();
-		return (T)(object)obj;
-	}
-
 	/// <summary>Runs frames, keeping the sky clear, until the frog in the given state is high, going the given way, its tongue idle.</summary>
 	static void FrogGoing(bool up, FrogStateType state = FrogStateType.Normal)
 	{
@@ -41,19 +34,9 @@ public class RunTests
 		while (++frames < 300 && (FrogAt.y < 60 || GameManager.Frog._ySpeed > 0 != up || GameManager.Frog.State != state || GameManager.FrogTongue.IsUsingTongue));
 	}
 
-	/// <summary>Whether the text shows within 8 s (a mail may wait behind others).</summary>
-	static bool Shows(string text)
-	{
-		for (int i = 0; i < 240 && !Play.Screen.Contains(text); i++)
-		{
-			Play.Do(Frame);
-		}
-		return Play.Screen.Contains(text);
-	}
-
 	static Bird_Unity BirdAtFrog(float dy)
 	{
-		var bird = Rise<Bird_Unity>(ReusableObjectType.Bird);
+		var bird = Play.Rise<Bird_Unity>(ReusableObjectType.Bird);
 		bird.transform.position = FrogAt + new Vector3(0, dy, 0);
 		return bird;
 	}
@@ -146,7 +129,7 @@ public class RunTests
 		Assert.Equal(score + combo + 1, GameManager.Scores.Score);
 		FrogGoing(false);
 		score = GameManager.Scores.Score;
-		var hawk = Rise<Eagle_Unity>(ReusableObjectType.Eagle);
+		var hawk = Play.Rise<Eagle_Unity>(ReusableObjectType.Eagle);
 		hawk.transform.position = new Vector3(FrogAt.x, 0, 0);
 		Play.Do(Frame);
 		GameManager.Frog.AddY(hawk.transform.position.y + 5 - FrogAt.y);
@@ -186,7 +169,7 @@ public class RunTests
 		for (int i = 0; i < 200 && (bug == null || bug.transform.position.y > 100); i++)
 		{
 			bug?.Deactivate();
-			bug = Rise<Bug_Unity>(ReusableObjectType.Bug);
+			bug = Play.Rise<Bug_Unity>(ReusableObjectType.Bug);
 		}
 		Play.Do("touch 240 40");
 		for (int i = 0; i < 600 && !bug.WasEat; i++)
@@ -204,7 +187,7 @@ public class RunTests
 		Begin();
 		Play.Do("wait 0.3");
 		int score = GameManager.Scores.Score, coins = Play.Coins;
-		Rise<Hourglass_Unity>(ReusableObjectType.Hourglass).transform.position = FrogAt;
+		Play.Rise<Hourglass_Unity>(ReusableObjectType.Hourglass).transform.position = FrogAt;
 		Play.Do(Frame);
 		Assert.Equal(TimeWarpStateType.Freezing, GameManager.TimeWarp.State);
 		Assert.Equal(score + 3, GameManager.Scores.Score);
@@ -213,7 +196,7 @@ public class RunTests
 		Assert.Equal(TimeWarpStateType.Frozen, GameManager.TimeWarp.State);
 		var hourglasses = new HourglassSpawn(GameManager.LevelManager);
 		Assert.Equal(0, hourglasses.CalculateSpawnProbability());
-		var bird = Rise<Bird_Unity>(ReusableObjectType.Bird);
+		var bird = Play.Rise<Bird_Unity>(ReusableObjectType.Bird);
 		float x = bird.transform.position.x;
 		Play.Do(Frame);
 		Assert.InRange(Mathf.Abs(bird.transform.position.x - x), 0.1f, 0.5f);
@@ -222,7 +205,7 @@ public class RunTests
 		GameManager.ReusableObjectsFactory.DeactivateAll();
 		Assert.True(hourglasses.CalculateSpawnProbability() > 0);
 		Thread.Sleep(2200);
-		Assert.True(Shows("You won 5 coins"));
+		Assert.True(Play.Shows("You won 5 coins"));
 	}
 
 	[Fact]
@@ -286,7 +269,7 @@ public class RunTests
 	{
 		BeginBaby(PlayerPrefsKeys.HighScoreBabyTouch, 1);
 		Play.Do("wait 10.5", "back");
-		Assert.True(Shows("Press HOME to quit."));
+		Assert.True(Play.Shows("Press HOME to quit."));
 		Assert.True(GameManager.IsInGame);
 		int score = GameManager.Scores.Score;
 		Play.Do("pause", "wait 1");

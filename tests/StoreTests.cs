@@ -32,22 +32,11 @@ public class StoreTests
 		Play.Do("wait 0.5", "tap StoreButton");
 	}
 
-	/// <summary>The mail shows the text within 5 s of game time, whatever it showed before.</summary>
-	static void AssertMail(string text)
-	{
-		string mail = "label Mail: " + text;
-		for (int i = 0; i < 50 && !Play.Screen.Contains(mail); i++)
-		{
-			Play.Do("wait 0.1");
-		}
-		Assert.Contains(mail, Play.Screen);
-	}
-
 	/// <summary>The achievement's coin notice is sent 2 real seconds later.</summary>
 	static void AssertPrizeMail(int prize)
 	{
 		Thread.Sleep(2200);
-		AssertMail(string.Format(Strings.Get(StringsKeys.AchievementPrize), prize));
+		Assert.True(Play.Shows("label Mail: " + string.Format(Strings.Get(StringsKeys.AchievementPrize), prize)));
 	}
 
 	[Fact]
@@ -111,7 +100,7 @@ public class StoreTests
 	{
 		Play.Start(PlayerPrefsKeys.AcceptedRobotDIR, 10, Constants.VirtualItemId(ItemType.BabyMode), 1);
 		Play.Do("wait 0.5", "tap PlayButton");
-		AssertMail(Strings.Get(StringsKeys.TipEatBugToGetInvencibility));
+		Assert.True(Play.Shows("label Mail: " + Strings.Get(StringsKeys.TipEatBugToGetInvencibility)));
 		string screen = Play.Screen;
 		Assert.DoesNotContain("sprite BabyLock", screen);
 		Assert.Contains("sprite HardLock", screen);
@@ -158,7 +147,7 @@ public class StoreTests
 		GameManager.Facebook.PostScoreMessage(1234, GameModeType.Normal);
 		Play.Do("wait 0.5");
 		Assert.Contains(string.Format(Strings.Get(StringsKeys.FacebookMessage), 1234), Play.Log);
-		AssertMail(Strings.Get(StringsKeys.FacebookMessageSent));
+		Assert.True(Play.Shows("label Mail: " + Strings.Get(StringsKeys.FacebookMessageSent)));
 		Assert.Equal(50, Play.Coins);
 		AssertPrizeMail(50);
 
