@@ -71,21 +71,21 @@ public static class Scene
 
 		GameObject panels = Obj("PanelManager");
 		panels.AddComponent<UIPanelManager>();
-		TitlePanel(panels, back, forward);
+		TitlePanel(panels, forward);
 		ModeSelectPanel(panels, back, forward);
 		StorePanel(panels, back);
 		GameObject gameOver = Panel("GameOverPanel", panels);
 		Label("GameOverLabel", gameOver, "Game Over");
 		UIButton menu = Button("MenuButton", gameOver, null, "BackToMenu", back);
 
-		GameObject hud = Hud(back, forward);
+		Hud(back, forward);
 
 		GameManager manager = Obj("GameManager").AddComponent<GameManager>();
 		menu.scriptWithMethodToInvoke = manager;
 		Prefabs(manager);
 	}
 
-	static GameObject TitlePanel(GameObject panels, AudioSource back, AudioSource forward)
+	static void TitlePanel(GameObject panels, AudioSource forward)
 	{
 		GameObject title = Panel("TitlePanel", panels);
 		TitleScript script = Obj("Script", title).AddComponent<TitleScript>();
@@ -99,7 +99,6 @@ public static class Scene
 		Button("MoreGamesButton", title, script, "MoreClick", forward);
 		Button("GoToAppStoreButton", title, script, "GoToAppStore", forward);
 		Button("GoToGooglePlayButton", title, script, "GoToGooglePlay", forward);
-		return title;
 	}
 
 	static void ModeSelectPanel(GameObject panels, AudioSource back, AudioSource forward)
@@ -151,7 +150,7 @@ public static class Scene
 		light.AddComponent<Rotate>()._angle = 10;
 	}
 
-	static GameObject Hud(AudioSource back, AudioSource forward)
+	static void Hud(AudioSource back, AudioSource forward)
 	{
 		GameObject hud = Obj("HUD");
 		HUD_Unity script = hud.AddComponent<HUD_Unity>();
@@ -174,7 +173,6 @@ public static class Scene
 		Sprite(Obj("LeftBadge", banner), 60, 20, "google_en", "google_br");
 		Button("LeftBannerButton", banner, script, "BannerClick", forward);
 		Sprite(Obj("FrogPointer", hud), 16, 16).gameObject.AddComponent<FrogPointer>();
-		return hud;
 	}
 
 	static GameObject Popup(AudioSource back)
