@@ -354,9 +354,9 @@ public class HUD_Unity : MonoBehaviour
 
     public void BackToMenuClick()
     {
-        // Sets the state without PauseClick, so time scale is forced to 1 instead of the saved
-        // value.
+        // Unpauses through PauseClick, then forces time scale to 1 instead of the saved value.
         _pauseButton.SetToggleState("UnPaused");
+        PauseClick();
 
         var mute =
             PlayerPrefs.GetInt(PlayerPrefsKeys.IsMute.ToString(), 0) ==

@@ -251,6 +251,11 @@ public class RunTests
 		Assert.Contains("panel: TitlePanel", screen);
 		Assert.Contains("music: menu", screen);
 		Assert.False(GameManager.IsInGame);
+		Play.Run();
+		screen = Play.Screen;
+		Assert.Contains("label ScoreLabel", screen);
+		Assert.Contains("label LevelLabel", screen);
+		Assert.DoesNotContain("LeftBanner", screen);
 	}
 
 	[Fact]
