@@ -33,6 +33,7 @@ public static class Program
 				break;
 			}
 		}
+		PlayerPrefs.Save();
 		return 0;
 	}
 }
