@@ -9,7 +9,7 @@ public static class Program
 {
 	public static int Main(string[] args)
 	{
-		string prefs = "swampadventure.prefs";
+		string prefs = "game.prefs";
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--prefs" && i + 1 < args.Length)
@@ -24,7 +24,7 @@ public static class Program
 		}
 
 		Host.Start(prefs);
-		Console.WriteLine("Swamp Adventure is running. Commands: wait S, tap NAME, back, touch X Y, move X Y, release, tilt X Y, pause, resume, screen, quit.");
+		Console.WriteLine("The game is running. Commands: wait S, tap NAME, back, touch X Y, move X Y, release, tilt X Y, pause, resume, screen, quit.");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -89,7 +89,6 @@ public static class Scene
 	{
 		GameObject title = Panel("TitlePanel", panels);
 		TitleScript script = Obj("Script", title).AddComponent<TitleScript>();
-		Label("TitleLabel", title, "Swamp Adventure");
 		ChangePanel("PlayButton", title, "ModeSelectPanel", null, null, forward);
 		ChangePanel("StoreButton", title, "StorePanel", script, "GoToStore", forward);
 		Toggle("SoundButton", title, script, "SoundClick", forward, "SoundOn", "SoundOff");
@@ -169,7 +168,7 @@ public static class Scene
 		{
 			Sprite(Obj("Life0" + i, hud, 0, 150), 16, 16, "On", "Off");
 		}
-		GameObject banner = Sprite(Obj("LeftBanner", hud), 160, 240, "robotdir", "soccerfreekicks", "studio").gameObject;
+		GameObject banner = Sprite(Obj("LeftBanner", hud), 160, 240, "newgame", "othergame", "studio").gameObject;
 		Sprite(Obj("LeftBadge", banner), 60, 20, "google_en", "google_br");
 		Button("LeftBannerButton", banner, script, "BannerClick", forward);
 		Sprite(Obj("FrogPointer", hud), 16, 16).gameObject.AddComponent<FrogPointer>();

@@ -30,7 +30,7 @@ public class MenuTests
 		Assert.Contains("music: menu", Play.Screen);
 		Assert.Contains("label TitleLabel: New Game!", Play.Screen);
 		Play.Do("tap YesButton", "wait 1");
-		Assert.Contains("OpenURL: market://details?id=com.example.robotdir", Play.Log);
+		Assert.Contains("OpenURL: market://details?id=com.example" + Constants.DIRUrl.Substring(Constants.DIRUrl.LastIndexOf('.')), Play.Log);
 		Assert.DoesNotContain("button YesButton", Play.Screen);
 		int saved = Int(PlayerPrefsKeys.AcceptedRobotDIR);
 
