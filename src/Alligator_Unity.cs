@@ -24,7 +24,8 @@ public class Alligator_Unity : MonoBehaviour, IReusableObject<ReusableObjectType
 		if (IsActive)
 		{
 			Move();
-			if (IsMissionCompleted)
+			// A dead one may have been deactivated by Move and parked past the left edge.
+			if (IsActive && IsMissionCompleted)
 			{
 				Deactivate();
 			}

@@ -300,7 +300,7 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
 
          Bird_Unity bird = otherCollider.GetComponent<Bird_Unity>();
 
-         if(bird.State == EnemyStateType.Dead) {
+         if(bird.State == EnemyStateType.Dead || bird.State == EnemyStateType.Splash) {
 
             return;
 
@@ -395,7 +395,7 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
 
          Eagle_Unity eagle = otherCollider.GetComponent<Eagle_Unity>();
 
-         if(eagle.State == EnemyStateType.Dead) {
+         if(eagle.State == EnemyStateType.Dead || eagle.State == EnemyStateType.Splash) {
 
             return;
 

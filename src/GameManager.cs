@@ -444,11 +444,10 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		BackgroundMusic.PlayGameplay();
 		SwampMusic.PlayGameplay();
 		Time.timeScale = 1f;
-		// A negative sleepTimeout keeps the screen awake during play. The timer set after it only
-		// matters once it counts down in FixedUpdate while positive, and DisableAll overwrites it
-		// with 15.
+		// A negative sleepTimeout keeps the screen awake during play, and the countdown that
+		// DisableAll starts is stopped so it does not lock the screen mid-run.
 		Screen.sleepTimeout = -1;
-		_enableScreenLockIn = Time.time;
+		_enableScreenLockIn = 0f;
 	}
 	
 	public static void StartGameOver() {

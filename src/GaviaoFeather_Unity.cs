@@ -64,9 +64,8 @@ public class GaviaoFeather_Unity : MonoBehaviour, IReusableObject<ReusableObject
 		// degrees.
 		float angle = i * 36 * Mathf.Deg2Rad;
 		_direction = new Vector3 (Mathf.Cos (angle), Mathf.Sin (angle), 0).normalized;
-		// This angle is in radians while eulerAngles takes degrees, so the visual tilt does not
-		// match the flight direction.
-		transform.eulerAngles = new Vector3(0, 0, angle);
+		// eulerAngles takes degrees, so the tilt matches the flight direction.
+		transform.eulerAngles = new Vector3(0, 0, angle * Mathf.Rad2Deg);
 		float scale = 0.4f + 0.2f * UnityEngine.Random.value;
 		transform.localScale = new Vector3 (scale, scale, 1);
 	}

@@ -60,7 +60,7 @@ public class JaburuFeather_Unity : MonoBehaviour, IReusableObject<ReusableObject
 		float angle = (i + 1) * Mathf.PI / (total + 1);
 		_direction = new Vector3 (Mathf.Cos (angle), Mathf.Sin (angle), 0).normalized;
 		// Angle is in radians but eulerAngles expects degrees.
-		transform.eulerAngles = new Vector3(0, 0, angle);
+		transform.eulerAngles = new Vector3(0, 0, angle * Mathf.Rad2Deg);
 		float scale = 0.4f + 0.4f * UnityEngine.Random.value;
 		transform.localScale = new Vector3 (scale, scale, 1);
 	}

@@ -17,6 +17,8 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
 	float accelerometerFilteredData;
 	float valueY;
 	float previousValue;
+	float valueX;
+	float previousValueX;
 	float accelDataOffsetY;
     private float speed = 700;
     private PackedSprite _sprite;
@@ -107,8 +109,8 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
             {
                 // Both branches read the same axis, so the platform check has no effect; device y
                 // drives screen x, and device x drives screen y.
-                x = FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? -Input.acceleration.y : -Input.acceleration.y);
-                y =  FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? Input.acceleration.x : Input.acceleration.x);
+                x = FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? -Input.acceleration.y : -Input.acceleration.y, ref valueX, ref previousValueX);
+                y =  FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? Input.acceleration.x : Input.acceleration.x, ref valueY, ref previousValue);
 
                 // The filtered y is shifted by a rest offset, and the result is used as a speed,
                 // not as a position.
@@ -169,17 +171,16 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
     /// the full factor. With MINSTEP 0.02, a change of 0.04 or more gives speed 1, so
     /// calFilterFactor is 0.4; a change of 0.02 or less gives 0.4/5 = 0.08.
     /// </summary>
-    float FilterAccelData(float accel)
+    float FilterAccelData(float accel, ref float value, ref float previous)
     {
         float accelerometerData = accel;
-		// x and y both call this method and share previousValue and valueY, so the two axes mix
-		// into one filter state.
-		baseValue = accelerometerData * FILTERFACTOR + previousValue * (1f-FILTERFACTOR);
-		float speed = Mathf.Clamp( (Mathf.Abs(valueY - accelerometerData)/ MINSTEP) - 1, 0, 1) ;
+		// Each axis passes its own filter state, so the two axes do not mix.
+		baseValue = accelerometerData * FILTERFACTOR + previous * (1f-FILTERFACTOR);
+		float speed = Mathf.Clamp( (Mathf.Abs(value - accelerometerData)/ MINSTEP) - 1, 0, 1) ;
 		float calFilterFactor = ( (1-speed) * FILTERFACTOR / ATTENUATION) + (speed *FILTERFACTOR);
-		valueY = accelerometerData * calFilterFactor + baseValue * (1f-calFilterFactor);
-		previousValue = valueY;
-        return valueY;
+		value = accelerometerData * calFilterFactor + baseValue * (1f-calFilterFactor);
+		previous = value;
+        return value;
     }
 
     public void DestroyByAlligator()
@@ -200,9 +201,10 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
     public void Activate()
     {
         IsActive = true;
-        // This resets the filter output and the drag height, but previousValue is kept from the
-        // last run.
+        // This resets the filter outputs and the drag height, but the previous values are kept
+        // from the last run.
         valueY = 0;
+        valueX = 0;
         y = 0;
         transform.position = new Vector3(0,0,0);
     }

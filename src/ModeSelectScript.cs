@@ -15,7 +15,7 @@ public class ModeSelectScript : MonoBehaviour
 	private PackedSprite _babyLock;
 	private PackedSprite _hardLock;
 
-	void Start()
+	void Awake()
 	{
 		Transform gameModeT = transform.parent.FindChild("GameMode");
 		_babyModeButton = gameModeT.FindChild("BabyModeButton").GetComponent<UIRadioBtn>();

@@ -45,7 +45,7 @@ public class StarPower_Unity : MonoBehaviour, IReusableObject<ReusableObjectType
 		transform.position = new Vector3 (startPosition.x + (-0.5f + UnityEngine.Random.value) * 20, startPosition.y + (-0.5f + UnityEngine.Random.value) * 20, startPosition.z);
 		float scale = 0.8f + 0.2f * UnityEngine.Random.value;
 		transform.localScale = new Vector3 (scale, scale, 1);
-		transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.value * Mathf.PI);
+		transform.eulerAngles = new Vector3(0, 0, UnityEngine.Random.value * Mathf.PI * Mathf.Rad2Deg);
 		_ySpeed = 0;
 	}
 

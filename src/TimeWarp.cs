@@ -21,6 +21,7 @@ public class TimeWarp
 	public TimeWarp()
 	{
 		Factor = 1.0f;
+		AnimFactor = 1.0f;
 		State = TimeWarpStateType.Normal;
 	}
 	
@@ -97,11 +98,11 @@ public class TimeWarp
 		GameManager.FX_TimeWarp.PlayFX();
 		
 		// A repeated pickup while freezing or frozen only extends the frozen time without
-		// restarting the ramp.
+		// restarting the ramp; one while unfreezing ramps down from the current Factor.
 		if (State == TimeWarpStateType.Normal || State == TimeWarpStateType.UnFreezing)
 		{
 			State = TimeWarpStateType.Freezing;
-			_tempTime = 0.0f;
+			_tempTime = (_maxFactor - Factor) * _timeToMinimize / (_maxFactor - _minFactor);
 		}
 
 		_timeInFrozen += Constants.TimeInFrozenConstant;
@@ -109,12 +110,16 @@ public class TimeWarp
 
 	public void UnFreeze()
 	{
+		// Ramps up from the current Factor and drops the frozen time that is left.
 		State = TimeWarpStateType.UnFreezing;
+		_tempTime = (Factor - _minFactor) * _timeToMaximize / (_maxFactor - _minFactor);
+		_timeInFrozen = 0;
 	}
 	
 	public void Reset()
 	{
-		// Does not clear _timeInFrozen or _tempTime.
+		// Frozen time left from the last run is dropped; Freeze sets _tempTime.
+		_timeInFrozen = 0;
 		State = TimeWarpStateType.Normal;
 		Factor = 1.0f;
 		AnimFactor = 1.0f;

@@ -90,6 +90,7 @@ public class RunTests
 		Play.Run(control: control);
 		Play.Do(commands);
 		Assert.True(GameManager.Lilypad.transform.position.x > 90);
+		Assert.True(GameManager.Lilypad.transform.position.y < 20);
 	}
 
 	[Fact]
@@ -104,6 +105,7 @@ public class RunTests
 			high = Mathf.Max(high, FrogAt.y);
 		}
 		Assert.True(low < 40 && high > 90);
+		Assert.Equal(-1, Screen.sleepTimeout);
 		while (GameManager.LevelManager.GameTime < 9f || GameManager.FrogTongue.IsUsingTongue)
 		{
 			Play.Do(Frame);
@@ -137,6 +139,14 @@ public class RunTests
 		Assert.NotEqual(EnemyStateType.Live, hawk.State);
 		Assert.Equal(5, Live(ReusableObjectType.GaviaoFeather));
 		Assert.True(GameManager.Scores.Score >= score + 10);
+		while (hawk.State != EnemyStateType.Splash)
+		{
+			Play.Do(Frame);
+		}
+		score = GameManager.Scores.Score;
+		hawk.transform.position = FrogAt;
+		Play.Do(Frame);
+		Assert.Equal((score, FrogStateType.Normal), (GameManager.Scores.Score, GameManager.Frog.State));
 		Play.Do("wait 4");
 		Assert.False(hawk.IsActive);
 	}
@@ -452,5 +462,16 @@ public class RunTests
 		warp.Update(0.6f);
 		warp.Update(0.1f);
 		Assert.Equal((TimeWarpStateType.Normal, 1f), (warp.State, warp.Factor));
+		warp.Freeze();
+		warp.Reset();
+		warp.Freeze();
+		warp.Update(1.1f);
+		warp.Update(0.1f);
+		warp.Update(0.6f);
+		Assert.Equal(TimeWarpStateType.UnFreezing, warp.State);
+		warp.Update(0.5f);
+		warp.Freeze();
+		warp.Update(0.1f);
+		Assert.Equal(0.46f, warp.Factor, 2);
 	}
 }
