@@ -22,8 +22,8 @@ public class FrogPointer : MonoBehaviour
 			
             // The scale grows from 0.4 and is capped at 1. For example, with ScreenHeight 480 and
             // a distance of 120: 0.4 + 2·120·0.8/480 = 0.8.
-            boundDistance = Mathf.Min(1f, 0.4f + (2.0f * boundDistance * 0.8f / GameManager.ScreenHeight));
-            transform.localScale = new Vector3(boundDistance, boundDistance, 1);
+            float scale = Mathf.Min(1f, 0.4f + (2.0f * boundDistance * 0.8f / GameManager.ScreenHeight));
+            transform.localScale = new Vector3(scale, scale, 1);
         }
         else if (transform.position.y != GameManager.ScreenHeight)
         {

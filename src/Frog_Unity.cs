@@ -44,16 +44,16 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
    float InvencibleTime {get; set;}
    float ColorInvencibleTime {get; set;}
 
-   float? _hjk;
-   float Hjk {
+   float? _jumpHeight;
+   float JumpHeight {
       get {
-         if(!_hjk.HasValue) {
+         if(!_jumpHeight.HasValue) {
           
-            _hjk = GameManager.ScreenHeight / 2.5f - collider.bounds.size.y;
+            _jumpHeight = GameManager.ScreenHeight / 2.5f - collider.bounds.size.y;
 
          }
          
-         return _hjk.Value;
+         return _jumpHeight.Value;
       }
    }
 
@@ -128,7 +128,7 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
 
             PlayAnim("jumping");
 
-            _jumpSpeed = Mathf.Sqrt(-2 * _gravity * (Hjk -(_y - _hitY)));
+            _jumpSpeed = Mathf.Sqrt(-2 * _gravity * (JumpHeight -(_y - _hitY)));
             
             if(!float.IsNaN(_jumpSpeed)) {
 
@@ -353,9 +353,9 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
          
       } else if(otherCollider.tag == "Pufferfish") {
 
-         Pufferfish_Unity urchin = otherCollider.GetComponent<Pufferfish_Unity>();
+         Pufferfish_Unity pufferfish = otherCollider.GetComponent<Pufferfish_Unity>();
          
-         if(urchin.State == EnemyStateType.Dead || urchin.State == EnemyStateType.Ignore) {
+         if(pufferfish.State == EnemyStateType.Dead || pufferfish.State == EnemyStateType.Ignore) {
             
             return;
             
@@ -383,9 +383,9 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
             
          } else if(State == FrogStateType.Invencible) {
             
-            if(urchin.State != EnemyStateType.Dead) {
+            if(pufferfish.State != EnemyStateType.Dead) {
 
-               urchin.Die();
+               pufferfish.Die();
 
             }
             

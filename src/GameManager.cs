@@ -230,11 +230,11 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 	/// </summary>
 	private void NewGameDIR() {
 		Debug.Log("swamp_NewGameDIR");
-		int lidas = PlayerPrefs.GetInt(PlayerPrefsKeys.AcceptedRobotDIR.ToString(), 0);
-		PlayerPrefs.SetInt(PlayerPrefsKeys.AcceptedRobotDIR.ToString(), lidas+1);
+		int launches = PlayerPrefs.GetInt(PlayerPrefsKeys.AcceptedRobotDIR.ToString(), 0);
+		PlayerPrefs.SetInt(PlayerPrefsKeys.AcceptedRobotDIR.ToString(), launches+1);
 		PlayerPrefs.Save();
 		
-		if(lidas < 3 && Constants.CanShowAds) {			
+		if(launches < 3 && Constants.CanShowAds) {			
 			System.Action accepted = () => {
 				Google.analytics.logEvent("Title", "Ads", "RobotDIR", "1", 1);
 				// Accepting stores 10, which is above the limit of three, so the prompt is not
@@ -497,7 +497,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 	/// coins were added.
 	/// </summary>
 	public static bool GiveBonus() {
-		bool givedBonus = false;
+		bool gaveBonus = false;
 		var today = System.DateTime.Today;
 		// With no stored date the default is today, so a first launch neither pays nor resets the
 		// streak. The stored value is DateTime ticks as a string.
@@ -516,7 +516,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 			
 			consecutiveDays++;
 			
-			givedBonus = true;
+			gaveBonus = true;
 		}
 		else if(lastPlayed.AddDays(1) < today) {
 			consecutiveDays = 0;
@@ -535,7 +535,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 			TapjoyPlugin.GetTapPoints();
 		}
 		
-		return givedBonus;
+		return gaveBonus;
 	}
 	
 	/// <summary>

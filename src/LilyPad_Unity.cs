@@ -16,7 +16,7 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
 	float newAcceleration;
 	float accelerometerFilteredData;
 	float valueY;
-	float previousValue;
+	float previousValueY;
 	float valueX;
 	float previousValueX;
 	float accelDataOffsetY;
@@ -110,7 +110,7 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
                 // Both branches read the same axis, so the platform check has no effect; device y
                 // drives screen x, and device x drives screen y.
                 x = FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? -Input.acceleration.y : -Input.acceleration.y, ref valueX, ref previousValueX);
-                y =  FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? Input.acceleration.x : Input.acceleration.x, ref valueY, ref previousValue);
+                y =  FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? Input.acceleration.x : Input.acceleration.x, ref valueY, ref previousValueY);
 
                 // The filtered y is shifted by a rest offset, and the result is used as a speed,
                 // not as a position.

@@ -32,21 +32,21 @@ public class ParableMove_Unity : IMove
         // The quadratic's coefficients come from the three points at x = -0.6W, a random middle x
         // and 0.6W.
         System3x3.Vector3 vector = new System3x3.Vector3();
-        Matrix3x3 matriz = new Matrix3x3();
-        matriz[0, 0] = _high.x * _high.x;
-        matriz[0, 1] = _high.x;
-        matriz[0, 2] = 1;
+        Matrix3x3 matrix = new Matrix3x3();
+        matrix[0, 0] = _high.x * _high.x;
+        matrix[0, 1] = _high.x;
+        matrix[0, 2] = 1;
 
-        matriz[1, 0] = _center.x * _center.x;
-        matriz[1, 1] = _center.x;
-        matriz[1, 2] = 1;
+        matrix[1, 0] = _center.x * _center.x;
+        matrix[1, 1] = _center.x;
+        matrix[1, 2] = 1;
 
-        matriz[2, 0] = _low.x * _low.x;
-        matriz[2, 1] = _low.x;
-        matriz[2, 2] = 1;
+        matrix[2, 0] = _low.x * _low.x;
+        matrix[2, 1] = _low.x;
+        matrix[2, 2] = 1;
 
         System3x3.Vector3 y = new System3x3.Vector3(_high.y, _center.y, _low.y);
-        Matrix3x3.SolveEquations(out vector, matriz, y);
+        Matrix3x3.SolveEquations(out vector, matrix, y);
 
         _coefs[0] = (float)vector[0];
         _coefs[1] = (float)vector[1];
@@ -69,8 +69,8 @@ public class ParableMove_Unity : IMove
     {
         // Speed comes from energy: v² = speed² - 2g·drop. If Gravity is negative, speed rises as
         // the flyer falls below high.y. A negative value under the root gives NaN.
-        float ySpeed = Mathf.Sqrt(2 * (_speed * _speed / 2 - Constants.Gravity*(_high.y - _transform.position.y)));
-        float x = _transform.position.x + ySpeed * _forwardDirection.x * Time.deltaTime * GameManager.TimeWarp.Factor;
+        float currentSpeed = Mathf.Sqrt(2 * (_speed * _speed / 2 - Constants.Gravity*(_high.y - _transform.position.y)));
+        float x = _transform.position.x + currentSpeed * _forwardDirection.x * Time.deltaTime * GameManager.TimeWarp.Factor;
 
         // The curve is evaluated at x·direction, so a flyer moving left follows the mirror image
         // of the same arc.

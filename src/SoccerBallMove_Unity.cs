@@ -30,21 +30,21 @@ public class SoccerBallMove_Unity : IMove
 
 
         System3x3.Vector3 vector = new System3x3.Vector3();
-        Matrix3x3 matriz = new Matrix3x3();
-        matriz[0, 0] = _start.x * _start.x;
-        matriz[0, 1] = _start.x;
-        matriz[0, 2] = 1;
+        Matrix3x3 matrix = new Matrix3x3();
+        matrix[0, 0] = _start.x * _start.x;
+        matrix[0, 1] = _start.x;
+        matrix[0, 2] = 1;
 
-        matriz[1, 0] = _center.x * _center.x;
-        matriz[1, 1] = _center.x;
-        matriz[1, 2] = 1;
+        matrix[1, 0] = _center.x * _center.x;
+        matrix[1, 1] = _center.x;
+        matrix[1, 2] = 1;
 
-        matriz[2, 0] = _end.x * _end.x;
-        matriz[2, 1] = _end.x;
-        matriz[2, 2] = 1;
+        matrix[2, 0] = _end.x * _end.x;
+        matrix[2, 1] = _end.x;
+        matrix[2, 2] = 1;
 
         System3x3.Vector3 y = new System3x3.Vector3(_start.y, _center.y, _end.y);
-        Matrix3x3.SolveEquations(out vector, matriz, y);
+        Matrix3x3.SolveEquations(out vector, matrix, y);
 
         _coefs[0] = (float)vector[0];
         _coefs[1] = (float)vector[1];

@@ -46,7 +46,7 @@ public class Tongue : MonoBehaviour {
 	// Update is called once per frame
 	private void Update () {	
 		
-		Vector3 posicaoAbsolutaDoBraco;
+		Vector3 targetPosition;
 		
 		if (GameManager.Frog == null || !GameManager.Frog.IsActive)
 		{
@@ -58,33 +58,33 @@ public class Tongue : MonoBehaviour {
 		if (_useTongue) {
 			
 			// Get the positions
-			posicaoAbsolutaDoBraco = TargetBug.position;
+			targetPosition = TargetBug.position;
 			
 			// Calculate the direction
-			Vector3 direction = Vector3.Normalize(posicaoAbsolutaDoBraco - _tongueBone.position) * TongueVelocity * Time.deltaTime;
+			Vector3 direction = Vector3.Normalize(targetPosition - _tongueBone.position) * TongueVelocity * Time.deltaTime;
 			
 			// Move the bone
-			if (Vector3.Magnitude(direction) > 0.1f && Vector3.Magnitude(direction) < Vector3.Magnitude(posicaoAbsolutaDoBraco - _tongueBone.position)) {
+			if (Vector3.Magnitude(direction) > 0.1f && Vector3.Magnitude(direction) < Vector3.Magnitude(targetPosition - _tongueBone.position)) {
 				_tongueBone.position += direction;
 			}
 			else {
-				_tongueBone.position = posicaoAbsolutaDoBraco;
+				_tongueBone.position = targetPosition;
 				TargetBug.GetComponent<Bug_Unity>().Got(_tongueBone.transform);
 			}
 		}
 		else if (HasGotABug) {
 			// Return phase toward the frog; arrival eats the bug and frees the tongue.
-			posicaoAbsolutaDoBraco = _frogAttachPoint.position;
+			targetPosition = _frogAttachPoint.position;
 			
 			// Calculate the direction
-			Vector3 direction = Vector3.Normalize(posicaoAbsolutaDoBraco - _tongueBone.position) * TongueVelocity * Time.deltaTime;
+			Vector3 direction = Vector3.Normalize(targetPosition - _tongueBone.position) * TongueVelocity * Time.deltaTime;
 			
 			// Move the bone
-			if (Vector3.Magnitude(direction) > 0.1f && Vector3.Magnitude(direction) < Vector3.Magnitude(posicaoAbsolutaDoBraco - _tongueBone.position)) {
+			if (Vector3.Magnitude(direction) > 0.1f && Vector3.Magnitude(direction) < Vector3.Magnitude(targetPosition - _tongueBone.position)) {
 				_tongueBone.position += direction;
 			}
 			else{
-				_tongueBone.position = posicaoAbsolutaDoBraco;
+				_tongueBone.position = targetPosition;
 				ResetTongue();
 			}
 		}

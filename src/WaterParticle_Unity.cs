@@ -33,12 +33,12 @@ public class WaterParticle_Unity : MonoBehaviour, IReusableObject<ReusableObject
 	{
 		if (IsActive)
 		{
+			float frameTime = Time.deltaTime * GameManager.TimeWarp.Factor;
 			switch (State)
 			{
 			case WaterParticleState.Drop:
-				float frameTime1 = Time.deltaTime * GameManager.TimeWarp.Factor;
-				_ySpeed += Constants.Gravity * frameTime1;			
-				transform.position += new Vector3 (0, _ySpeed * frameTime1, 0);
+				_ySpeed += Constants.Gravity * frameTime;			
+				transform.position += new Vector3 (0, _ySpeed * frameTime, 0);
 				
 				// Only y of _endPosition is used; x and z are ignored.
 				if (transform.position.y < _endPosition.y)
@@ -49,9 +49,8 @@ public class WaterParticle_Unity : MonoBehaviour, IReusableObject<ReusableObject
 				}
 				break;
 			case WaterParticleState.Splash:
-				float frameTime2 = Time.deltaTime * GameManager.TimeWarp.Factor;
-				_ySpeed += Constants.Gravity * frameTime2;					
-				transform.position += new Vector3 (_xSpeed * frameTime2, _ySpeed * frameTime2, 0);
+				_ySpeed += Constants.Gravity * frameTime;					
+				transform.position += new Vector3 (_xSpeed * frameTime, _ySpeed * frameTime, 0);
 				
 				// Requiring a falling speed keeps a splash that starts below endY from ending on
 				// its way up.
