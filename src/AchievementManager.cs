@@ -105,8 +105,7 @@ public class AchievementManager
 		GameManager.OpenFeintWrapper.UnlockAchievement((int)type);
 		GotAchievement(type);
 		// The notice runs on a worker thread so its 2 second wait does not stall the frame. The
-		// thread reads Prizes, which is already built by then because line 96 runs on this thread
-		// first.
+		// thread reads Prizes only after that wait; the coin prize below builds it first.
 		var thread = new Thread(SendNotification);
 		thread.Start(type);
 		

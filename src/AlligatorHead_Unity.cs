@@ -32,7 +32,7 @@ public class AlligatorHead_Unity : MonoBehaviour
 		// this head's collider centre.
 		if (GameManager.Frog.State != FrogStateType.Invencible && otherCollider.tag == "LilypadSmallCollider")
 		{
-			transform.parent.GetComponent<Alligator_Unity>().PickLilypad();
+			_alligator.PickLilypad();
 			GameManager.Lilypad.DestroyByAlligator();
 			GameManager.Frog.GoingToAlligator(collider.bounds.center);
 		}
@@ -41,7 +41,7 @@ public class AlligatorHead_Unity : MonoBehaviour
 		{
 			if (otherCollider.tag == "Frog")
 			{
-				transform.parent.GetComponent<Alligator_Unity>().Bite();
+				_alligator.Bite();
 			}
 		}
 	}

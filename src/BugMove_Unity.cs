@@ -42,7 +42,7 @@ public class BugMove_Unity : IMove
 
     public void Move()
     {
-            _angle += (10) * Random.value * Time.deltaTime * GameManager.TimeWarp.Factor;
+            _angle += 10 * Random.value * Time.deltaTime * GameManager.TimeWarp.Factor;
             _radius += (Random.value - 0.5f) / 1000;
             _center += new Vector3(0, (Random.value - 0.5f) / 10 * Time.deltaTime * GameManager.TimeWarp.Factor, 0);
             // A random factor of 1 to 2 gives each frame's drift a different speed.

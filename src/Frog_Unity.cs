@@ -3,7 +3,7 @@ using System;
 
 public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusableObject<ReusableObjectType>  {
 
-   public float _gravity = -370;
+   public float _gravity = Constants.Gravity;
    [HideInInspector]
    public float _ySpeed;
 
@@ -93,10 +93,9 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
                
                GameManager.Lilypad.Deactivate();
 
-               int i = 0;
                int max = UnityEngine.Random.Range(5,10);
 
-               for(i = 0; i < max; i++) {
+               for(int i = 0; i < max; i++) {
 
                   WaterParticle_Unity part = (WaterParticle_Unity)GameManager.ReusableObjectsFactory.RiseReusableObject(ReusableObjectType.WaterParticle);
                   part.Reset(transform.position,transform.position.y,_ySpeed);
@@ -405,7 +404,7 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
             
             if(_ySpeed < 0) {
                
-               otherCollider.GetComponent<Eagle_Unity>().Die();
+               eagle.Die();
                
                _doJumpNextUpdate = true;
                _hitY = eagle.transform.position.y;
@@ -434,7 +433,7 @@ public class Frog_Unity : MonoBehaviour,FrozenFramework.ReusableObject.IReusable
             
          } else if(State == FrogStateType.Invencible) {
             
-            otherCollider.GetComponent<Eagle_Unity>().Die();
+            eagle.Die();
             
             if(_ySpeed < 0) {
                

@@ -384,7 +384,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 		// called instead. The increment happens here, so the invincibility check below sees the
 		// updated count.
 		if(++BugsCaught % Constants.FirefliesToNewLife == 0) {
-			if((FrogLives) < Constants.MaxLives) {
+			if(FrogLives < Constants.MaxLives) {
 				FX_Life.PlayFX();
 				FrogLives++;
 				LivesGotThisMatch++;
@@ -512,7 +512,7 @@ public class GameManager : MonoBehaviour, ICreateReusableObject<ReusableObjectTy
 			System.Action onClosed = () => {
 				FX_CoinsOk.PlayFX();
 			};
-			PopupScript.EnqueueShow(new PopupItem(string.Format(Strings.Get(StringsKeys.ConsecutiveBonusTitle)), string.Format(Strings.Get(StringsKeys.ConsecutiveBonus), toAdd.ToString()), onClosed));
+			PopupScript.EnqueueShow(new PopupItem(Strings.Get(StringsKeys.ConsecutiveBonusTitle), string.Format(Strings.Get(StringsKeys.ConsecutiveBonus), toAdd.ToString()), onClosed));
 			
 			consecutiveDays++;
 			

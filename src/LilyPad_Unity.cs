@@ -67,7 +67,7 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
                 if (Input.GetMouseButtonDown(0))
                 {
                     // The z of 50 is the depth used to turn the screen point into a world point;
-                    // it has to match what the drag on line 68 uses.
+                    // it has to match what the drag below uses.
                     Vector3 tp = Camera.mainCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y,50));
                     _lilyPadRef = new Vector3(transform.position.x, transform.position.y, transform.position.z);
                     _touchRef = tp;
@@ -94,7 +94,7 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
                 }
 
                 // Height is clamped to [half sprite height - 4, 24% of screen height]; the
-                // Mathf.Max on line 71 only keeps it off negative values first.
+                // Mathf.Max in the drag only keeps it off negative values first.
                 transform.position = new Vector3(x, Mathf.Max(Mathf.Min(GameManager.ScreenHeight * 0.24f, y), _spriteHeight / 2 - 4), 0);
 
                 // In touch mode this delta runs here and again after the ripple check, so the frog
@@ -107,10 +107,9 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
             }
             else if (GameManager.ControlType == ControlType.Tilt)
             {
-                // Both branches read the same axis, so the platform check has no effect; device y
-                // drives screen x, and device x drives screen y.
-                x = FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? -Input.acceleration.y : -Input.acceleration.y, ref valueX, ref previousValueX);
-                y =  FilterAccelData(Application.platform == RuntimePlatform.IPhonePlayer ? Input.acceleration.x : Input.acceleration.x, ref valueY, ref previousValueY);
+                // Device y drives screen x, and device x drives screen y.
+                x = FilterAccelData(-Input.acceleration.y, ref valueX, ref previousValueX);
+                y =  FilterAccelData(Input.acceleration.x, ref valueY, ref previousValueY);
 
                 // The filtered y is shifted by a rest offset, and the result is used as a speed,
                 // not as a position.
@@ -171,9 +170,8 @@ public class Lilypad_Unity : MonoBehaviour, IReusableObject<ReusableObjectType>
     /// the full factor. With MINSTEP 0.02, a change of 0.04 or more gives speed 1, so
     /// calFilterFactor is 0.4; a change of 0.02 or less gives 0.4/5 = 0.08.
     /// </summary>
-    float FilterAccelData(float accel, ref float value, ref float previous)
+    float FilterAccelData(float accelerometerData, ref float value, ref float previous)
     {
-        float accelerometerData = accel;
 		// Each axis passes its own filter state, so the two axes do not mix.
 		baseValue = accelerometerData * FILTERFACTOR + previous * (1f-FILTERFACTOR);
 		float speed = Mathf.Clamp( (Mathf.Abs(value - accelerometerData)/ MINSTEP) - 1, 0, 1) ;

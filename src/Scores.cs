@@ -113,7 +113,7 @@ public class Scores
 	
 	public void ChangedLevel(int lastLevel)
 	{
-		Score += Constants.ScoreChangedLevel * (lastLevel);
+		Score += Constants.ScoreChangedLevel * lastLevel;
 	}
 	
 	public void ChangedNewLifeInScore()

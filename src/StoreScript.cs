@@ -69,7 +69,7 @@ public class StoreScript : MonoBehaviour
             _backButton.transform.localPosition = new Vector3((-(GameManager.ScreenWidth / 2) + 60) / 2 - 60, _backButton.transform.localPosition.y, _backButton.transform.localPosition.z);
             _info.transform.localPosition = new Vector3((60 + GameManager.ScreenWidth / 2) / 2 - 60, _info.transform.localPosition.y, _info.transform.localPosition.z);
             _getCoinsButton.transform.localPosition = new Vector3((-22 + GameManager.ScreenWidth / 2) / 2 + 22, _getCoinsButton.transform.localPosition.y, _getCoinsButton.transform.localPosition.z);
-            _slider.transform.position = new Vector3(transform.position.x + GameManager.ScreenWidth / 2 - ((float)_slider.height) * 0.4f, _slider.transform.position.y, 0);
+            _slider.transform.position = new Vector3(transform.position.x + GameManager.ScreenWidth / 2 - _slider.height * 0.4f, _slider.transform.position.y, 0);
 
             SelectOneMoreLive();
 
@@ -140,20 +140,20 @@ public class StoreScript : MonoBehaviour
         int coins;
         switch (productId)
         {
-            case "coinspackage01":
-                coins = 5000;
+            case Constants.CoinsPackageId01:
+                coins = Constants.CoinsPackageQuantity01;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage01", 1);
                 break;
-            case "coinspackage02":
-                coins = 26000;
+            case Constants.CoinsPackageId02:
+                coins = Constants.CoinsPackageQuantity02;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage02", 1);
                 break;
-            case "coinspackage03":
-                coins = 105000;
+            case Constants.CoinsPackageId03:
+                coins = Constants.CoinsPackageQuantity03;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage03", 1);
                 break;
             default:
-                UnityEngine.Debug.Log("produto nÃ£o cadastrado:" + productId);
+                UnityEngine.Debug.Log("produto não cadastrado:" + productId);
                 coins = 1;
                 break;
         }
@@ -367,7 +367,7 @@ public class StoreScript : MonoBehaviour
 
     private void SetItem(Item item)
     {
-        _progressBar.Value = (float)item.Points / (float)item.MaxPoints; 
+        _progressBar.Value = (float)item.Points / item.MaxPoints; 
         _itemDescLabel.Text = item.Description;
         _itemNameLabel.Text = item.Name;
         _priceLabel.Text = item.Price.ToString();

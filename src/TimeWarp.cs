@@ -61,12 +61,12 @@ public class TimeWarp
 			Factor = Math.Max(_minFactor, _maxFactor + ((_tempTime * (_minFactor - _maxFactor)) / _timeToMinimize));
 			// Maps Factor 0.1..1 onto 0.3..1 for animations, so they never slow as much as
 			// movement.
-			AnimFactor = 0.3f + ((Factor - 0.1f) * 7.0f / 9.0f);
+			AnimFactor = 0.3f + ((Factor - _minFactor) * 7.0f / 9.0f);
 			break;
 		case TimeWarpStateType.Frozen:
 			
 			// Frozen time runs on real dt so extra freezes only add their fixed duration.
-			_timeInFrozen -= dt /* Nao pode aplicar a modificacao no tempo, senao o tempo do freeze aumenta de acordo com o numero de congelaàien.*/;
+			_timeInFrozen -= dt;
 			
 			if (_timeInFrozen < 0)
 			{
@@ -88,7 +88,7 @@ public class TimeWarp
 
 			_tempTime += dt;
 			Factor = Math.Min(_maxFactor, _minFactor + ((_tempTime * (_maxFactor - _minFactor)) / _timeToMaximize));
-			AnimFactor = 0.3f + ((Factor - 0.1f) * 7.0f / 9.0f);
+			AnimFactor = 0.3f + ((Factor - _minFactor) * 7.0f / 9.0f);
 			break;
 		}
 	}

@@ -94,7 +94,7 @@ public class Tongue : MonoBehaviour {
 	public void GotABug() {
 		if (!HasGotABug) {
 			
-			// Stop the tongue while
+			// Stop sending the tongue out
 			_useTongue = false;
 			
 			// We got a bug
