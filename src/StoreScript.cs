@@ -140,20 +140,20 @@ public class StoreScript : MonoBehaviour
         int coins;
         switch (productId)
         {
-            case Constants.CoinsPackageId01:
-                coins = Constants.CoinsPackageQuantity01;
+            case "coinspackage01":
+                coins = 5000;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage01", 1);
                 break;
-            case Constants.CoinsPackageId02:
-                coins = Constants.CoinsPackageQuantity02;
+            case "coinspackage02":
+                coins = 26000;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage02", 1);
                 break;
-            case Constants.CoinsPackageId03:
-                coins = Constants.CoinsPackageQuantity03;
+            case "coinspackage03":
+                coins = 105000;
                 Google.analytics.logEvent("Store", "Coins", "Buy", "CoinsPackage03", 1);
                 break;
             default:
-                UnityEngine.Debug.Log("produto não cadastrado:" + productId);
+                UnityEngine.Debug.Log("produto nÃ£o cadastrado:" + productId);
                 coins = 1;
                 break;
         }
