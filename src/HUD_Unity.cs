@@ -358,14 +358,7 @@ public class HUD_Unity : MonoBehaviour
         _pauseButton.SetToggleState("UnPaused");
         PauseClick();
 
-        var mute =
-            PlayerPrefs.GetInt(PlayerPrefsKeys.IsMute.ToString(), 0) ==
-            1;
         Time.timeScale = 1.0f;
-        _pauseMenuPlank.gameObject.SetActiveRecursively(false);
-        _pausePlank.gameObject.active = false;
-        _pauseBlackBackground.gameObject.active = false;
-        AudioListener.volume = mute ? 0 : 1;
         GameManager.BackToMenu();
     }
 
